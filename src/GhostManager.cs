@@ -4,6 +4,7 @@ public class GhostManager : MonoBehaviour
 {
     public Material ghostMat;
     private float dissolveLevel = 1f;
+    private bool levelEnded;
 
     private void Awake()
     {
@@ -40,6 +41,10 @@ public class GhostManager : MonoBehaviour
                 return;
             }
         }
-        StartCoroutine(GameManager.instance.LoadNextLevel());
+        if (!levelEnded)
+        {
+            levelEnded = true;
+            StartCoroutine(GameManager.instance.LoadNextLevel());
+        }
     }
 }

@@ -68,7 +68,9 @@ public class GameTests
     public void AllPiecesOnGhostsLoadTheNextRoom()
     {
         Assert.Contains("(0, 20, 0)  |", Play("play", "wait 5", "forward", "wait 2"));
-        Assert.Matches("^scene 1 .* CameraOut", Go("click 406 300", "forward", "wait 0.9"));
+        Assert.Matches("^scene 1 .* CameraOut", Go("click 406 300", "forward", "wait 0.5"));
+        Camera.main.GetComponent<Animator>().state = "";
+        Assert.DoesNotContain("CameraOut", Go("wait 0.4"));
         Assert.StartsWith("scene 2", Go("wait 0.1"));
     }
 
